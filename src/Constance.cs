@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Constance
+{
+    public static int getScreenWidth()
+    {
+        return Screen.width;
+    }
+}
