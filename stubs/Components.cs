@@ -115,11 +115,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
 
-        public void Play()
-        {
-            isPlaying = true;
-        }
+        // Nothing is played here.
+        public void Play() { }
     }
 }
