@@ -26,4 +26,10 @@ public class ScreenColorChanger : MonoBehaviour
     void Update()
     {
     }
+
+    // The mesh copy is this object's own, so it goes with it.
+    void OnDestroy()
+    {
+        Destroy(mesh);
+    }
 }

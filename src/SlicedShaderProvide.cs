@@ -21,9 +21,16 @@ public class SlicedShaderProvide : MonoBehaviour {
 	void CreateSingleMaterial(){
 
 		
+		DestroyImmediate(_d_material);
 		d_Spriterender.sharedMaterial = new Material(Shader.Find("veldeTro/Sprites-Sliced"));
-		_d_material = null;
+		_d_material = d_Spriterender.sharedMaterial;
 
+	}
+
+	// The material made here is this object's own, so it goes with it; DestroyImmediate also works in edit mode.
+	void OnDestroy()
+	{
+		DestroyImmediate(_d_material);
 	}
 
 
