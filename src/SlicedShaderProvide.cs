@@ -27,7 +27,7 @@ public class SlicedShaderProvide : MonoBehaviour {
 
 	}
 
-	// The material made here is this object's own, so it goes with it; DestroyImmediate also works in edit mode.
+	// The material made here is this object's own; DestroyImmediate also works in edit mode.
 	void OnDestroy()
 	{
 		DestroyImmediate(_d_material);
