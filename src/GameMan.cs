@@ -102,19 +102,17 @@ public class GameMan : MonoBehaviour
         foreach (var index in dataIndexs)
         {
             var onlineData = datas[index];
-            var val1 = NativeUtil.decodeString(onlineData);
-            JSONObject jsonObject = new JSONObject(val1);
+            JSONObject jsonObject = new JSONObject(NativeUtil.decodeString(onlineData));
             int characterId = (int)jsonObject["characterid"].i;
             int arrayindex = characterId - 1;
-            GameObject wmm = Instantiate(gamemans[arrayindex], this.transform);
-            var wmmm= wmm.GetComponent<WalkMan>();
-            wmmm.characterId = characterId;
-            wmmm.name = names[index];
-            wmmm.isAI=true;
-            wmmm.parseClickTime(StringTools.StringToStringList(jsonObject["clickData"].str));
-            wmmm.OnAIStart();
+            var man = Instantiate(gamemans[arrayindex], this.transform).GetComponent<WalkMan>();
+            man.characterId = characterId;
+            man.name = names[index];
+            man.isAI=true;
+            man.parseClickTime(StringTools.StringToStringList(jsonObject["clickData"].str));
+            man.OnAIStart();
 
-            manlist.Add(wmmm);
+            manlist.Add(man);
             onlineIndex++;
             // At most 10 bots start at once. With n = 22, 10 spawn here and the other 12 are left
             // for AddNewPlayer.
@@ -136,20 +134,18 @@ public class GameMan : MonoBehaviour
         }
         var index = dataIndexs[onlineIndex];
         var onlineData = datas[index];
-        var val1 = NativeUtil.decodeString(onlineData);
-        JSONObject jsonObject = new JSONObject(val1);
+        JSONObject jsonObject = new JSONObject(NativeUtil.decodeString(onlineData));
         int characterId = (int)jsonObject["characterid"].i;
         int arrayindex = characterId - 1;
-        GameObject wmm = Instantiate(gamemans[arrayindex], this.transform);
-        var wmmm = wmm.GetComponent<WalkMan>();
-        wmmm.characterId = characterId;
-        wmmm.name = names[index];
-        wmmm.isAI = true;
-        wmmm.parseClickTime(StringTools.StringToStringList(jsonObject["clickData"].str));
+        var man = Instantiate(gamemans[arrayindex], this.transform).GetComponent<WalkMan>();
+        man.characterId = characterId;
+        man.name = names[index];
+        man.isAI = true;
+        man.parseClickTime(StringTools.StringToStringList(jsonObject["clickData"].str));
         // Late bots start through OnClick, not OnAIStart.
-        wmmm.OnClick();
+        man.OnClick();
 
-        manlist.Add(wmmm);
+        manlist.Add(man);
         onlineIndex++;
     }
 
@@ -157,9 +153,9 @@ public class GameMan : MonoBehaviour
     {
         // Destroy takes effect at frame end, so removing children while iterating over them is
         // allowed.
-        foreach (Transform gameO in this.transform)
+        foreach (Transform tran in this.transform)
         {
-            Destroy(gameO.gameObject);
+            Destroy(tran.gameObject);
         }
         manlist.Clear();
     }
@@ -191,12 +187,12 @@ public class GameMan : MonoBehaviour
         string username = CodePlayerPrefs.GetString("UserName", string.Empty);
         foreach (string str in reader.ReadList())
         {
-            var username2=str.Trim();
+            var playerName=str.Trim();
             // Skips blank lines and the local user's own name, so a bot never shows the player's
             // name.
-            if (string.IsNullOrEmpty(username2)|| username2.Equals(username))
+            if (string.IsNullOrEmpty(playerName)|| playerName.Equals(username))
                 continue;
-            playerNames.Add(username2);
+            playerNames.Add(playerName);
         }     
     }
 }
