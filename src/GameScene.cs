@@ -85,11 +85,11 @@ public class GameScene : MonoBehaviour
         foreach(Transform tran in gameSrnsParent) {
             Destroy(tran.gameObject);
         }
-        GameObject ground = Instantiate(this.gameGround, gameLinesParent) as GameObject;
+        GameObject ground = Instantiate(this.gameGround, gameLinesParent);
         ground.SetActive(true);
         uiTools.setLocalPositionX(ground.transform, 0);
         gameGroundIndex = 0;
-        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent) as GameObject;
+        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent);
         gameline.SetActive(true);
         uiTools.setLocalPositionX(gameline.transform, 0);
         gameLineIndex = 0;
@@ -108,7 +108,7 @@ public class GameScene : MonoBehaviour
         // is added per frame.
         if (GamePlay.Instance.GetManBefore().getTransform().localPosition.x > (gameGroundIndex + 0.8f) * 2000) {
             gameGroundIndex++;
-            GameObject ground = Instantiate(this.gameGround, gameLinesParent) as GameObject;
+            GameObject ground = Instantiate(this.gameGround, gameLinesParent);
             ground.SetActive(true);
             uiTools.setLocalPositionX(ground.transform, gameGroundIndex * 2000);
         }
@@ -117,7 +117,7 @@ public class GameScene : MonoBehaviour
         if (GamePlay.Instance.GetManBefore().getTransform().localPosition.x + Constance.getScreenWidth() > gameScreenIndex * 400) {
             gameScreenIndex++;
             GameObject obj = this.gameSrns[gameScreenNum];
-            GameObject screen = Instantiate(obj, gameSrnsParent) as GameObject;
+            GameObject screen = Instantiate(obj, gameSrnsParent);
             screen.SetActive(true);
             uiTools.setLocalPositionX(screen.transform, gameScreenIndex * 400);
             gameScreenNum++;
@@ -130,7 +130,7 @@ public class GameScene : MonoBehaviour
             GameObject obj = this.gameLine1;
             // gameLineNum flips sign on every marker, so gameLine1 and gameLine2 alternate.
             if (gameLineNum < 0) obj = this.gameLine2;
-            GameObject gameline = Instantiate(obj, gameLinesParent) as GameObject;
+            GameObject gameline = Instantiate(obj, gameLinesParent);
             gameline.SetActive(true);
             uiTools.setLocalPositionX(gameline.transform, gameLineIndex * 150);
             gameLineNum = -gameLineNum;
@@ -140,7 +140,7 @@ public class GameScene : MonoBehaviour
                 gameSpecialIndex = gameLineIndex;
                 float ran0 = Random.Range(0.0f, 1.0f);
                 if (ran0 <= 0.6f && GamePlay.Instance.gameMode.Equals(GamePlay.GameMode.Single)) {
-                    GameObject coin = Instantiate(gameCoin, gameLinesParent) as GameObject;
+                    GameObject coin = Instantiate(gameCoin, gameLinesParent);
                     coin.SetActive(true);
                     // Random.Range with ints excludes the upper bound, so this gives ±150 or ±300
                     // around the marker, plus up to ±100 of jitter.
@@ -154,20 +154,20 @@ public class GameScene : MonoBehaviour
                     d = Mathf.Max((int)DataCache.Get("DoublePlayerScore1"), (int)DataCache.Get("DoublePlayerScore2")) / 25.0f;
                 d = Mathf.Min(d, 2);
                 if (ran <= 4 + d) {
-                    GameObject obs1 = Instantiate(gameObs1, gameObsParent) as GameObject;
+                    GameObject obs1 = Instantiate(gameObs1, gameObsParent);
                     obs1.SetActive(true);
                     // Placed one or three markers ahead of the current one, never on it.
                     uiTools.setLocalPositionX(obs1.transform, (gameLineIndex + 2 + (Random.Range(0, 2) * 2 - 1)) * 150 + 1);
                 }
                 else if (ran <= 6 + d && UserData.getUserBestScore() > 10) {
                     if (GamePlay.Instance.gameMode == GamePlay.GameMode.Single) {
-                        GameObject obs2 = Instantiate(gameObs2, gameObsParent) as GameObject;
+                        GameObject obs2 = Instantiate(gameObs2, gameObsParent);
                         obs2.SetActive(true);
                         uiTools.setLocalPositionX(obs2.transform, (gameLineIndex + 2 + (Random.Range(0, 2) * 2 - 1)) * 150 + Random.Range(-100.0f, 100.0f));
                     }
                 }
                 else if (ran <= 8 + d && UserData.getUserBestScore() > 10 && GamePlay.Instance.gameMode == GamePlay.GameMode.Single) {
-                    GameObject obs3 = Instantiate(gameObs3, gameObsParent) as GameObject;
+                    GameObject obs3 = Instantiate(gameObs3, gameObsParent);
                     obs3.SetActive(true);
                     uiTools.setLocalPositionX(obs3.transform, (gameLineIndex + 2 + (Random.Range(0, 2) * 2 - 1)) * 150 + Random.Range(-100.0f, 100.0f));
                 }
@@ -222,7 +222,7 @@ public class GameScene : MonoBehaviour
     public void ShowSetCharacters() {
         this.gameSceneBg.SetActive(true);
         this.gameBkgChange.SetActive(true);
-        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent) as GameObject;
+        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent);
         gameline.SetActive(true);
         gameline.GetComponent<ObjectDisappear>().enabled = false;
         uiTools.setLocalPositionX(gameline.transform, 0);
@@ -241,7 +241,7 @@ public class GameScene : MonoBehaviour
             gameLineIndex++;
             GameObject obj = this.gameLine1;
             if (gameLineNum < 0) obj = this.gameLine2;
-            GameObject gameline = Instantiate(obj, gameLinesParent) as GameObject;
+            GameObject gameline = Instantiate(obj, gameLinesParent);
             gameline.SetActive(true);
             uiTools.setLocalPositionX(gameline.transform, gameLineIndex * 150);
             gameline.GetComponent<ObjectDisappear>().enabled = false;
@@ -281,11 +281,11 @@ public class GameScene : MonoBehaviour
         foreach(Transform tran in gameSrnsParent) {
             Destroy(tran.gameObject);
         }
-        GameObject ground = Instantiate(this.gameGround, gameLinesParent) as GameObject;
+        GameObject ground = Instantiate(this.gameGround, gameLinesParent);
         ground.SetActive(true);
         uiTools.setLocalPositionX(ground.transform, 0);
         gameGroundIndex = 0;
-        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent) as GameObject;
+        GameObject gameline = Instantiate(this.gameLineStart, gameLinesParent);
         gameline.SetActive(true);
         uiTools.setLocalPositionX(gameline.transform, 0);
         gameLineIndex = 0;
@@ -300,14 +300,14 @@ public class GameScene : MonoBehaviour
     public void GameCheckUpdateOnline() {
         if (GamePlay.Instance.GetManBefore().getTransform().localPosition.x > (gameGroundIndex + 0.8f) * 2000) {
             gameGroundIndex++;
-            GameObject ground = Instantiate(this.gameGround, gameLinesParent) as GameObject;
+            GameObject ground = Instantiate(this.gameGround, gameLinesParent);
             ground.SetActive(true);
             uiTools.setLocalPositionX(ground.transform, gameGroundIndex * 2000);
         }
         if (GamePlay.Instance.GetManBefore().getTransform().localPosition.x + Constance.getScreenWidth() > gameScreenIndex * 400) {
             gameScreenIndex++;
             GameObject obj = this.gameSrns[gameScreenNum];
-            GameObject screen = Instantiate(obj, gameSrnsParent) as GameObject;
+            GameObject screen = Instantiate(obj, gameSrnsParent);
             screen.SetActive(true);
             uiTools.setLocalPositionX(screen.transform, gameScreenIndex * 400);
             gameScreenNum++;
@@ -317,7 +317,7 @@ public class GameScene : MonoBehaviour
             gameLineIndex++;
             GameObject obj = this.gameLine1;
             if (gameLineNum < 0) obj = this.gameLine2;
-            GameObject gameline = Instantiate(obj, gameLinesParent) as GameObject;
+            GameObject gameline = Instantiate(obj, gameLinesParent);
             gameline.SetActive(true);
             uiTools.setLocalPositionX(gameline.transform, gameLineIndex * 150);
             gameLineNum = -gameLineNum;
@@ -327,13 +327,13 @@ public class GameScene : MonoBehaviour
                 int ran = Random.Range(0, 10);
                 if (ran <= -1) {
                     if (GamePlay.Instance.gameMode.Equals(GamePlay.GameMode.Single)) {
-                        GameObject coin = Instantiate(gameCoin, gameLinesParent) as GameObject;
+                        GameObject coin = Instantiate(gameCoin, gameLinesParent);
                         coin.SetActive(true);
                         uiTools.setLocalPositionX(coin.transform, gameLineIndex * 150);
                     }
                 }
                 else if (ran <= 9) {
-                    GameObject obs1 = Instantiate(gameObs1, gameObsParent) as GameObject;
+                    GameObject obs1 = Instantiate(gameObs1, gameObsParent);
                     obs1.SetActive(true);
                     // A fixed position two markers ahead with no random offset, so the online
                     // layout depends only on the runner's progress.
