@@ -10,7 +10,7 @@ using UnityEngine.UI;
 [RequireComponent(typeof(SpriteRenderer))]
 public class SlicedShaderProvide : MonoBehaviour {
 	Material _d_material;
-	private SpriteRenderer _d_SpreiteRender;
+	private SpriteRenderer _d_Spriterender;
 
 	public SlicedShaderProvide()
 	{
@@ -72,10 +72,10 @@ public class SlicedShaderProvide : MonoBehaviour {
 	{
 		get
 		{
-			if (_d_SpreiteRender == null) {
-				_d_SpreiteRender = this.GetComponent<SpriteRenderer> ();
+			if (_d_Spriterender == null) {
+				_d_Spriterender = this.GetComponent<SpriteRenderer> ();
 			}
-			return _d_SpreiteRender;
+			return _d_Spriterender;
 		}
 	}
 
