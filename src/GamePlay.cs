@@ -31,10 +31,10 @@ public class GamePlay : MonoBehaviour
     {
         if (man1 == null)
             return;
-        int score1 = (int)(man1.getTransform().localPosition.x / 150);
+        int score1 = (int)(man1.getTransform().localPosition.x / WalkMan.stepWidth);
         if (gameMode == GameMode.Double) {
             DataCache.Set("DoublePlayerScore1", score1);
-            DataCache.Set("DoublePlayerScore2", (int)(man2.getTransform().localPosition.x / 150));
+            DataCache.Set("DoublePlayerScore2", (int)(man2.getTransform().localPosition.x / WalkMan.stepWidth));
         }
         else {
             UserData.setCurrentScore(score1);

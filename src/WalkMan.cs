@@ -10,7 +10,7 @@ public class WalkMan : MonoBehaviour
 {
     public int characterId;
     public bool isAI = false;
-    private const float stepWidth = 150;
+    public const float stepWidth = 150;
     private List<float> clickTimes = new List<float>();
     private int clickIndex = 0;
     private bool aiStarted = false;
